@@ -25,6 +25,7 @@ namespace FLide
 			Text = File.Name;
 
 			rtEdit.Text = File.ToString();
+			HasChanged = false;
 		}
 
 		public string Filename
@@ -107,7 +108,7 @@ namespace FLide
 
 		}
 		/// <summary>
-		/// Any edit, including text set from code, marks the page unsaved.
+		/// Any edit marks the page unsaved; the constructor clears the mark its own load sets.
 		/// </summary>
 		private void rtEdit_TextChanged(object sender, System.EventArgs e)
 		{

@@ -83,7 +83,7 @@ namespace FLide.Tests
 		}
 
 		[Fact]
-		public void OpenTwiceReusesOneTab()
+		public void OpenTwiceReusesOneUnmarkedTab()
 		{
 			string sFile = WriteIni("goods.ini", "[Good]\nnickname=gold\n");
 			frm.OpenIniFile(sFile);
@@ -91,6 +91,7 @@ namespace FLide.Tests
 
 			Assert.Single(frm.Tabs.TabPages);
 			TabPage tp = frm.Tabs.TabPages[0];
+			Assert.Equal("goods.ini", tp.Text);
 			Assert.Contains("[Good]", Editor(tp).Text);
 			Assert.Contains("nickname = gold", Editor(tp).Text);
 		}
