@@ -448,7 +448,8 @@ namespace FLide
 
 		/// <summary>
 		/// Closes the selected tab. A changed tab asks first: Yes saves then closes, No discards,
-		/// and any other result keeps the tab open.
+		/// and any other result keeps the tab open. The focus leaves the editor before its tab goes:
+		/// Mono fails to remove the selected tab while a control on it has the focus.
 		/// </summary>
 		protected void ClosePage()
 		{
@@ -463,20 +464,23 @@ namespace FLide
 				{
 					case DialogResult.Yes:
 						SavePage(tp);
+						tabMain.Focus();
 						tabMain.TabPages.Remove(tp);
 						return;
 					case DialogResult.No:
+						tabMain.Focus();
 						tabMain.TabPages.Remove(tp);
 						return;
 				}
 				return;
 			}
+			tabMain.Focus();
 			tabMain.TabPages.Remove(tp);
 		}
 
 		/// <summary>
 		/// One prompt covers every tab and appears only if at least one has changes; Cancel leaves
-		/// all tabs open.
+		/// all tabs open. The focus leaves the editors first, as in ClosePage.
 		/// </summary>
 		protected void CloseAllPages()
 		{
@@ -491,18 +495,18 @@ namespace FLide
 				{
 					case DialogResult.Yes:
 						SaveAllPages();
-						foreach(FLTabPage tp in tabMain.TabPages)
-							tabMain.TabPages.Remove(tp);
+						tabMain.Focus();
+						tabMain.TabPages.Clear();
 						return;
 					case DialogResult.No:
-						foreach(FLTabPage tp in tabMain.TabPages)
-							tabMain.TabPages.Remove(tp);
+						tabMain.Focus();
+						tabMain.TabPages.Clear();
 						return;
 				}
 				return;
 			}
-			foreach(FLTabPage tp in tabMain.TabPages)
-				tabMain.TabPages.Remove(tp);
+			tabMain.Focus();
+			tabMain.TabPages.Clear();
 		}
 
 		/// <summary>

@@ -16,6 +16,7 @@ namespace FLide.Tests
 		public new void LoadProject(string sDir) { base.LoadProject(sDir); }
 		public new void OpenIniFile(string sFile) { base.OpenIniFile(sFile); }
 		public new void SavePage() { base.SavePage(); }
+		public new void ClosePage() { base.ClosePage(); }
 		public new void CloseAllPages() { base.CloseAllPages(); }
 		public TabControl Tabs { get { return (TabControl)Controls["tabMain"]; } }
 		public TreeView Tree { get { return (TreeView)Controls.Find("tvFileBrowser", true)[0]; } }
@@ -112,6 +113,22 @@ namespace FLide.Tests
 			frm.SavePage();
 			Assert.Contains("nickname = silver", File.ReadAllText(sFile));
 			Assert.Equal("goods.ini *", tp.Text);
+		}
+
+		[Fact]
+		public void CloseSelectedAndCloseAllRemoveFocusedTabs()
+		{
+			frm.OpenIniFile(WriteIni("a.ini", "[A]\n"));
+			frm.OpenIniFile(WriteIni("b.ini", "[B]\n"));
+			frm.OpenIniFile(WriteIni("c.ini", "[C]\n"));
+			frm.Show();
+			Editor(frm.Tabs.TabPages[2]).Focus();
+			frm.ClosePage();
+			Assert.Equal(2, frm.Tabs.TabPages.Count);
+
+			Editor(frm.Tabs.TabPages[1]).Focus();
+			frm.CloseAllPages();
+			Assert.Empty(frm.Tabs.TabPages);
 		}
 
 		[Fact]
