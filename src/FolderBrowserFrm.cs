@@ -8,14 +8,13 @@ namespace FLide
 	/// </summary>
 	public class FolderBrowserFrm : FolderNameEditor
 	{
-		private FolderBrowser fBrowser;
+		private FolderBrowserDialog fBrowser;
 		
 		public FolderBrowserFrm()
 		{
-			fBrowser = new FolderBrowser();
-			// The dialog opens at the desktop, and ShowTextBox lets the user type a path.
-			fBrowser.StartLocation = FolderBrowserFolder.Desktop;
-			fBrowser.Style = FolderBrowserStyles.ShowTextBox;
+			fBrowser = new FolderBrowserDialog();
+			// The dialog opens at the desktop.
+			fBrowser.RootFolder = System.Environment.SpecialFolder.Desktop;
 		}
 
 		public DialogResult ShowDialog()
@@ -30,7 +29,7 @@ namespace FLide
 		{
 			get
 			{
-				return fBrowser.DirectoryPath;
+				return fBrowser.SelectedPath;
 			}
 		}
 		
