@@ -45,12 +45,8 @@ namespace FLlib
 		{
 			try
 			{
-				using (StreamReader sr = new StreamReader(sFile))
-				{
-					ArrayList aSections = Parse(sr);
-					if (aSections == null) return false;
-					Sections = aSections;
-				}
+				using (FileStream fs = new FileStream(sFile, FileMode.Open, FileAccess.Read))
+					if (!Update(fs)) return false;
 				sFilename = sFile;
 				return true;
 			}
