@@ -448,8 +448,9 @@ namespace FLide
 
 		/// <summary>
 		/// Closes the selected tab. A changed tab asks first: Yes saves then closes, No discards,
-		/// and any other result keeps the tab open. The focus leaves the editor before its tab goes:
-		/// Mono fails to remove the selected tab while a control on it has the focus.
+		/// and any other result, or a save that fails, keeps the tab open. The focus leaves the editor
+		/// before its tab goes: Mono fails to remove the selected tab while a control on it has the
+		/// focus.
 		/// </summary>
 		protected void ClosePage()
 		{
@@ -464,6 +465,7 @@ namespace FLide
 				{
 					case DialogResult.Yes:
 						SavePage(tp);
+						if (tp.HasChanged) return;
 						tabMain.Focus();
 						tabMain.TabPages.Remove(tp);
 						return;
@@ -479,8 +481,9 @@ namespace FLide
 		}
 
 		/// <summary>
-		/// One prompt covers every tab and appears only if at least one has changes; Cancel leaves
-		/// all tabs open. The focus leaves the editors first, as in ClosePage.
+		/// One prompt covers every tab and appears only if at least one has changes; Cancel, or a
+		/// save that fails after Yes, leaves all tabs open. The focus leaves the editors first, as in
+		/// ClosePage.
 		/// </summary>
 		protected void CloseAllPages()
 		{
@@ -495,6 +498,8 @@ namespace FLide
 				{
 					case DialogResult.Yes:
 						SaveAllPages();
+						foreach(FLTabPage tp in tabMain.TabPages)
+							if (tp != null && tp.HasChanged) return;
 						tabMain.Focus();
 						tabMain.TabPages.Clear();
 						return;
@@ -619,11 +624,14 @@ namespace FLide
 		}
 
 		/// <summary>
-		/// Runs the close-all prompt, then writes the settings file on every close.
+		/// Runs the close-all prompt; tabs it leaves open cancel the close. Otherwise writes the
+		/// settings file.
 		/// </summary>
 		private void FLideMainFrm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			CloseAllPages();
+			e.Cancel = tabMain.TabPages.Count > 0;
+			if (e.Cancel) return;
 			if (AppSettings.Save("FLide.cfg") == false)
 				MessageBox.Show("Error saving configuration");
 

@@ -54,6 +54,26 @@ namespace FLide.Tests
 			return (RichTextBox)tp.Controls["rtEdit"];
 		}
 
+		/// <summary>
+		/// Answers the next modal prompt (save changes, message box) as a user would.
+		/// </summary>
+		private static void Answer(DialogResult dr)
+		{
+			Timer t = new Timer();
+			t.Interval = 100;
+			t.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal)
+					{
+						t.Dispose();
+						f.DialogResult = dr;
+						return;
+					}
+			};
+			t.Start();
+		}
+
 		[Fact]
 		public void SettingsRoundTripAndHeaderlessFileIsNull()
 		{
@@ -129,6 +149,24 @@ namespace FLide.Tests
 			Editor(frm.Tabs.TabPages[1]).Focus();
 			frm.CloseAllPages();
 			Assert.Empty(frm.Tabs.TabPages);
+		}
+
+		[Fact]
+		public void CloseKeepsChangedTabsOnCancelOrFailedSave()
+		{
+			frm.OpenIniFile(WriteIni("a.ini", "[A]\n"));
+			frm.Show();
+			Editor(frm.Tabs.TabPages[0]).Text = "no header = x";
+			Answer(DialogResult.Yes);
+			frm.ClosePage();
+			Answer(DialogResult.Yes);
+			frm.CloseAllPages();
+			Assert.Single(frm.Tabs.TabPages);
+
+			Answer(DialogResult.Cancel);
+			frm.Close();
+			Assert.False(frm.IsDisposed);
+			Assert.Single(frm.Tabs.TabPages);
 		}
 
 		[Fact]
