@@ -419,7 +419,7 @@ namespace FLide
 
 		/// <summary>
 		/// A tab already open for the same path (exact string match) is reused, so this never opens
-		/// a file twice; either way that tab ends up selected.
+		/// a file twice; either way that tab ends up selected. A file that does not load opens no tab.
 		/// </summary>
 		protected void OpenIniFile(string sFile)
 		{
@@ -439,7 +439,15 @@ namespace FLide
 	
 			if (ip == null)
 			{
-				ip = new IniPage(sFile);
+				try
+				{
+					ip = new IniPage(sFile);
+				}
+				catch (Exception E)
+				{
+					MessageBox.Show(E.Message);
+					return;
+				}
 				tabMain.TabPages.Add(ip);
 			}
 

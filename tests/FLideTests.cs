@@ -115,6 +115,10 @@ namespace FLide.Tests
 			Assert.Equal("goods.ini", tp.Text);
 			Assert.Contains("[Good]", Editor(tp).Text);
 			Assert.Contains("nickname = gold", Editor(tp).Text);
+
+			Answer(DialogResult.OK);
+			frm.OpenIniFile(WriteIni("bad.ini", "nickname = x\n"));
+			Assert.Single(frm.Tabs.TabPages);
 		}
 
 		[Fact]
