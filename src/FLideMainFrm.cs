@@ -73,7 +73,8 @@ namespace FLide
 
 		/// <summary>
 		/// Lists subdirectories before *.ini files at each level. An unset or missing project
-		/// folder leaves the tree as it is; any exception is shown in a message box.
+		/// folder leaves the tree as it is; any exception is shown in a message box, with what was
+		/// listed before it.
 		/// </summary>
 		protected void BuildFileBrowser()
 		{
@@ -96,6 +97,7 @@ namespace FLide
 			}
 			catch (Exception E)
 			{
+				tvFileBrowser.EndUpdate();
 				MessageBox.Show(E.Message);
 			}
 		}
