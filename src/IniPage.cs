@@ -49,13 +49,12 @@ namespace FLide
 		/// </summary>
 		public override void Save()
 		{
-			string s = rtEdit.Text;
 			MemoryStream ms = new MemoryStream();
 			StreamWriter sw = new StreamWriter(ms);
 			// AutoFlush pushes the text into the stream at Write, so the rewound stream holds it
 			// all when Update reads it.
 			sw.AutoFlush = true;
-			sw.Write(s);
+			sw.Write(rtEdit.Text);
 			
 			// Rewind so Update reads from the first byte, not from the end of the stream.
 			ms.Seek(0, SeekOrigin.Begin);
